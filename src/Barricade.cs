@@ -122,9 +122,9 @@ public class Barricade : MonoBehaviour
 
         redEffect.color = Color.white;
 
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i <= 10; i++)
         {
-            // Alpha falls from 1.0 to 0.1 over about one second and stays at 0.1.
+            // Alpha falls from 1.0 to 0 over about one second.
             redEffect.color = new Color(1, 1, 1, 0.1f * (10 - i));
             yield return new WaitForSeconds(0.1f);
         }

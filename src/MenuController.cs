@@ -173,7 +173,7 @@ public class MenuController : MonoBehaviour
 
     public void AddMoney(int val)
     {
-        MenuController.Instance.RewardMoney();
+        MenuController.Instance.RewardMoney(val);
     }
 
     public void ClearPrefs()

@@ -12,6 +12,6 @@ public class RotationBlock : MonoBehaviour
 
     private void Update()
     {
-        
+        thisTr.rotation = Quaternion.identity;
     }
 }

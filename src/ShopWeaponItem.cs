@@ -60,9 +60,8 @@ public class ShopWeaponItem : MonoBehaviour
         for (int i = 0; i< characteristics.Length; i++)
         {
             WeaponCharacteristic characteristic = characteristics[i];
-            // The fallback level is the itemStart held before it is reassigned on the next line.
-            characteristic.itemLevel = PlayerPrefs.GetInt("ItemLevel" + NUM + "_" + i, characteristics[i].itemStart);
             characteristic.itemStart = weapon.charMin[i];
+            characteristic.itemLevel = PlayerPrefs.GetInt("ItemLevel" + NUM + "_" + i, characteristics[i].itemStart);
             characteristic.itemLevelMax = weapon.charMax[i];
             characteristic.item = this;
             characteristic.stats = MenuController.Instance.weaponStats;
@@ -83,7 +82,8 @@ public class ShopWeaponItem : MonoBehaviour
 
     public void CheckBuy()
     {
-        if (MenuController.Instance.currentMoney >= weaponCost)
+        // Priced as Buy() buys: ammo for an owned weapon, else the weapon.
+        if (MenuController.Instance.currentMoney >= (isbuy ? bulletCost : weaponCost))
         {
             Buy();
         }

@@ -167,7 +167,7 @@ namespace UnityEngine
         internal bool asset;
         internal readonly List<Component> components = new List<Component>();
 
-        public GameObject(string name = "New Game Object")
+        public GameObject(string name)
         {
             this.name = name;
             transform = Attach(new Transform());
@@ -253,7 +253,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public int childCount

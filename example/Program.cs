@@ -63,7 +63,8 @@ public static class Program
         returns = false;
         for (int i = 1; ; i++)
         {
-            MemberInfo member = type.GetMember(path[i], Members).FirstOrDefault() ?? throw new Exception(type.Name + " has no " + path[i]);
+            MemberInfo[] members = type.GetMember(path[i], Members);
+            MemberInfo member = members.FirstOrDefault() ?? throw new Exception(type.Name + " has no " + path[i]);
             bool isStatic = (member as MethodInfo ?? (member as PropertyInfo)?.GetMethod)?.IsStatic ?? ((FieldInfo)member).IsStatic;
             if (isStatic)
             {
@@ -78,7 +79,7 @@ public static class Program
             if (member is MethodInfo)
             {
                 // The overload that takes these arguments, defaults filled.
-                MethodInfo method = type.GetMember(path[i], Members).OfType<MethodInfo>().First(m => m.GetParameters().Length >= values.Length && m.GetParameters().Count(p => !p.HasDefaultValue) <= values.Length);
+                MethodInfo method = members.OfType<MethodInfo>().First(m => m.GetParameters().Length >= values.Length && m.GetParameters().Count(p => !p.HasDefaultValue) <= values.Length);
                 object[] parameters = method.GetParameters().Select((p, k) => k < values.Length ? Convert(new[] { values[k] }, p.ParameterType) : p.DefaultValue).ToArray();
                 value = method.Invoke(target, parameters);
                 if (method.ReturnType == typeof(void)) return null;

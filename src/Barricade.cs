@@ -81,6 +81,11 @@ public class Barricade : MonoBehaviour
 
     Coroutine refEffectAnimation;
 
+    /// <summary>
+    /// hits whose damage is not applied yet
+    /// </summary>
+    int hitsPending;
+
     private void Awake()
     {
         // Each saved level adds 10% to a base of 100; level 3 gives 130. A missing key reads as 0,
@@ -92,6 +97,7 @@ public class Barricade : MonoBehaviour
     void Start()
     {
         HP = maxHP;
+        ARMOR = maxArmor;
         timerSound = 0;
         // Replaces any inspector value; 75 means three quarters of each hit is blocked.
         armorValue = 75;
@@ -104,13 +110,16 @@ public class Barricade : MonoBehaviour
     public void GetDamage(float _damage)
     {
         // Stopping the previous coroutine also ends its flash, so the flash restarts on every hit.
-        if (refEffectAnimation != null) StopCoroutine(refEffectAnimation);
+        // It is stopped only once no damage is pending, so that no hit is lost.
+        if (refEffectAnimation != null && hitsPending == 0) StopCoroutine(refEffectAnimation);
+        hitsPending++;
         refEffectAnimation = StartCoroutine(GetDamageLater(_damage));
     }
 
     IEnumerator GetDamageLater(float damage)
     {
         yield return new WaitForSeconds(0.05f);
+        hitsPending--;
         // The blocked part is cut to a whole number first: damage 10 blocks 7, so HP loses 3.
         HP -= damage - (int)(damage * ((float)armorValue / 100));
         ARMOR -= (damage * 0.5f);

@@ -292,6 +292,7 @@ public class MenuController : MonoBehaviour
         Instantiate(soundBuy, Camera.main.transform.position, Quaternion.identity);
         currentMoney -= locations[level].cost;
         locations[level].isBought = true;
+        PlayerPrefs.SetInt((level + 1) + "levelBought", 1);
 
         RefreshGalleryView();
     }
@@ -313,11 +314,12 @@ public class MenuController : MonoBehaviour
     {
         if (!isGame) return;
         if (cost > currentMoney) return;
-        if (FindObjectOfType<Barricade>().HP >= 100f) return;
+        Barricade barricade = FindObjectOfType<Barricade>();
+        if (barricade.HP >= barricade.maxHP) return;
         Instantiate(soundRepair, Camera.main.transform.position, Quaternion.identity);
         currentMoney -= cost;
         RefreshGalleryView();
-        FindObjectOfType<Barricade>().HP += 10f;
+        barricade.HP = Mathf.Min(barricade.HP + 10f, barricade.maxHP);
 
     }
 

@@ -130,6 +130,8 @@ public class ShopWeaponItem : MonoBehaviour
             MenuController.Instance.currentMoney -= (int)weaponCost;
 
             isbuy = true;
+            MenuController.Instance.weaponsBought[NUM] = true;
+            PlayerPrefs.SetInt(NUM + "weaponBought", 1);
             btnBullet.SetActive(true);
             btnWeapon.SetActive(false);
             Select();
@@ -141,6 +143,10 @@ public class ShopWeaponItem : MonoBehaviour
     {
         if (bulletCost <= MenuController.Instance.currentMoney)
         {
+            // One magazine, added and saved as OnBuyAmmo does.
+            bulletcount += bulletMagSize;
+            MenuController.Instance.ammoExtra[NUM] = bulletcount;
+            PlayerPrefs.SetInt(NUM + "ammoExtra", bulletcount);
             bulletText.text = bulletcount.ToString();
             MenuController.Instance.currentMoney -= (int)bulletCost;
 

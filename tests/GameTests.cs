@@ -130,7 +130,9 @@ public class GameTests
         Assert.True(Page.ammoPanel.activeSelf);
         Shop.ChangePage(1);
         Page.BuyWeapon();
+        Shop.ChangePage();
         Assert.True(Page.isbuy);
+        Assert.Equal(1, PlayerPrefs.GetInt("2weaponBought"));
         Find<ShopWeaponPersonal>().BuyWeapon();
         Assert.True(Menu.weaponsBought[2]);
         Assert.Equal(300, Menu.currentMoney);
@@ -150,6 +152,7 @@ public class GameTests
         Assert.Equal(30, PlayerPrefs.GetInt("1ammoExtra"));
         Page.BuyBullet();
         Assert.Equal(0, Menu.currentMoney);
+        Assert.Equal(60, Menu.ammoExtra[1]);
 
         PlayerPrefs.SetInt("isMenu", 0);
         Reload();
@@ -157,7 +160,7 @@ public class GameTests
         game.weaponSelect.CurrentWeaponIndex = 2;
         Menu.RewardMoney(50);
         Menu.OnBuyAmmo(1);
-        Assert.Equal(60, game.inventory.GetItemCount(game.bulletsType));
+        Assert.Equal(90, game.inventory.GetItemCount(game.bulletsType));
     }
 
     [Fact]
@@ -243,6 +246,8 @@ public class GameTests
         Assert.Equal("2000", Menu.locations[2].costText.text);
         Menu.SelectGallery(1);
         Assert.Equal(1, Menu.currentLevel);
+        Reload();
+        Assert.True(Menu.locations[1].isBought);
     }
 
     [Fact]
@@ -292,15 +297,16 @@ public class GameTests
     }
 
     [Fact]
-    public void Barricade_IsRepairedInTheGame_AndItsFallLosesTheRound()
+    public void Barricade_IsRepairedInTheGame_UpToItsMaximum_AndItsFallLosesTheRound()
     {
+        PlayerPrefs.SetInt("HealthStat", 1);
         Menu.RewardMoney(100);
         StartGame();
         Barricade barricade = Find<Barricade>();
         barricade.GetDamage(10);
         Host.Frame(0.1f);
         Menu.Repair();
-        Assert.Equal(107f, barricade.HP);
+        Assert.Equal(110f, barricade.HP, 3);
         Assert.Equal(0, Menu.currentMoney);
         barricade.GetDamage(1000);
         Host.Frame(0.1f);
@@ -316,14 +322,18 @@ public class GameTests
     {
         Barricade barricade = Find<Barricade>();
         barricade.GetDamage(10);
+        barricade.GetDamage(10);
         Host.Frame(0.1f);
-        Assert.Equal(97f, barricade.HP);
+        Assert.Equal(94f, barricade.HP);
         Assert.Equal(1f, barricade.redEffect.color.a);
         Frames(0.1f, 12);
         Assert.Equal(0f, barricade.redEffect.color.a);
+        barricade.GetDamage(200);
+        Host.Frame(0.1f);
+        Assert.Equal(44f, barricade.HP);
         barricade.GetDamage(10);
         Host.Frame(0.1f);
-        Assert.Equal(87f, barricade.HP);
+        Assert.Equal(34f, barricade.HP);
     }
 
     [Fact]

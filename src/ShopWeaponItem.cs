@@ -126,12 +126,9 @@ public class ShopWeaponItem : MonoBehaviour
     {
         if (weaponCost <= MenuController.Instance.currentMoney)
         {
-            // The int cast drops any fraction of the cost.
-            MenuController.Instance.currentMoney -= (int)weaponCost;
+            MenuController.Instance.OnBuyWeapon(NUM);
 
             isbuy = true;
-            MenuController.Instance.weaponsBought[NUM] = true;
-            PlayerPrefs.SetInt(NUM + "weaponBought", 1);
             btnBullet.SetActive(true);
             btnWeapon.SetActive(false);
             Select();
@@ -143,12 +140,8 @@ public class ShopWeaponItem : MonoBehaviour
     {
         if (bulletCost <= MenuController.Instance.currentMoney)
         {
-            // One magazine, added and saved as OnBuyAmmo does.
-            bulletcount += bulletMagSize;
-            MenuController.Instance.ammoExtra[NUM] = bulletcount;
-            PlayerPrefs.SetInt(NUM + "ammoExtra", bulletcount);
             bulletText.text = bulletcount.ToString();
-            MenuController.Instance.currentMoney -= (int)bulletCost;
+            MenuController.Instance.OnBuyAmmo(NUM);
 
             UpdateUI();
         }

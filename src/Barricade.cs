@@ -79,7 +79,7 @@ public class Barricade : MonoBehaviour
     /// </summary>
     float timerSound;
 
-    Coroutine refEffectAnimation;
+    Coroutine redEffectAnimation;
 
     /// <summary>
     /// hits whose damage is not applied yet
@@ -111,9 +111,9 @@ public class Barricade : MonoBehaviour
     {
         // Stopping the previous coroutine also ends its flash, so the flash restarts on every hit.
         // It is stopped only once no damage is pending, so that no hit is lost.
-        if (refEffectAnimation != null && hitsPending == 0) StopCoroutine(refEffectAnimation);
+        if (redEffectAnimation != null && hitsPending == 0) StopCoroutine(redEffectAnimation);
         hitsPending++;
-        refEffectAnimation = StartCoroutine(GetDamageLater(_damage));
+        redEffectAnimation = StartCoroutine(GetDamageLater(_damage));
     }
 
     IEnumerator GetDamageLater(float damage)
@@ -121,7 +121,7 @@ public class Barricade : MonoBehaviour
         yield return new WaitForSeconds(0.05f);
         hitsPending--;
         // The blocked part is cut to a whole number first: damage 10 blocks 7, so HP loses 3.
-        HP -= damage - (int)(damage * ((float)armorValue / 100));
+        HP -= damage - (int)(damage * (armorValue / 100));
         ARMOR -= (damage * 0.5f);
         // Once armour drops below zero, every later hit lands at full damage.
         if (armor < 0)

@@ -40,15 +40,15 @@ public class QualityAuto : MonoBehaviour
     static void SetRes(int w, int frameRate = 60, int msaa = 0)
     {
         // Uses the first QualityAuto found in the scene.
-        var islandsscape = FindObjectOfType<QualityAuto>().isLandscape;
+        var landscape = FindObjectOfType<QualityAuto>().isLandscape;
         // w ends up as the long side in both orientations. For example, 2340x1080 gives aspect
         // about 2.167, so w 1280 gives h 590.
-        int h = (int)(w / (islandsscape ? aspect : 1f / aspect));
+        int h = (int)(w / (landscape ? aspect : 1f / aspect));
 
         Application.targetFrameRate = frameRate;
         QualitySettings.antiAliasing = msaa;
 
-        if (islandsscape)
+        if (landscape)
             Screen.SetResolution(w, h, true);
         else
             Screen.SetResolution(h, w, true);

@@ -210,7 +210,7 @@ public class MenuController : MonoBehaviour
         OnStartGame();
     }
 
-    public void UpdateWeapon(int q)
+    public void UpdateWeapon(int id)
     {
         RefreshGalleryView();
     }
@@ -225,7 +225,6 @@ public class MenuController : MonoBehaviour
                 break;
             }
         }
-        var sizeM = 1;
         if (find >= shopController.weapons.Length)
         {
             return 1;
@@ -234,9 +233,7 @@ public class MenuController : MonoBehaviour
         {
             var ItemLevel = PlayerPrefs.GetInt("ItemLevel" + i + "" + 0, shopController.weapons[find].characteristics[0].itemStart);
 
-            var impr = Instance.capacity[i];
-            sizeM = impr;
-            return sizeM;
+            return Instance.capacity[i];
         }
     }
 

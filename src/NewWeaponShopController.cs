@@ -199,11 +199,11 @@ public class NewWeaponShopController : MonoBehaviour {
             // child needs an Image.
             if (i+1<= value)
             {
-                bar.transform.GetChild(i).gameObject.GetComponent<Image>().sprite = IconSegmentOn;
+                bar.GetChild(i).gameObject.GetComponent<Image>().sprite = IconSegmentOn;
             }
             else
             {
-                bar.transform.GetChild(i).gameObject.GetComponent<Image>().sprite = IconSegmentOff;
+                bar.GetChild(i).gameObject.GetComponent<Image>().sprite = IconSegmentOff;
             }
         }
     }
@@ -219,7 +219,7 @@ public class NewWeaponShopController : MonoBehaviour {
             go.transform.SetParent(container, false);
             ShopWeaponItem item = go.GetComponent<ShopWeaponItem>();
             item.Init(weaponId);
-            weapons[i] = go.GetComponent<ShopWeaponItem>();
+            weapons[i] = item;
             // Only the first page starts visible, matching currentPage 0.
             go.SetActive(i == 0);
             i++;

@@ -10,8 +10,8 @@ public class SpawnZombie : MonoBehaviour
     public void Spawn()
     {
         // The integer Random.Range excludes its upper bound, so any prefab index can be picked.
-        GameObject temp = Instantiate(unitPrefabs[Random.Range(0,unitPrefabs.Length)], transform.position, transform.rotation);
+        GameObject unit = Instantiate(unitPrefabs[Random.Range(0,unitPrefabs.Length)], transform.position, transform.rotation);
         // Register the new unit with BattleSearch.
-        BattleSearch.Instance.units.Add(temp.GetComponent<BaseScript>());
+        BattleSearch.Instance.units.Add(unit.GetComponent<BaseScript>());
     }
 }

@@ -5,14 +5,14 @@ public class MusicController : MonoBehaviour
     public AudioSource menu;
     public AudioSource game;
 
-    private float time;
+    private float lastTimeScale;
     // Use this for initialization
     void Start ()
     {
         // Sync the mute state with the current pause state, taking a time scale of 0 to mean
         // paused.
-        time = Time.timeScale;
-        if (time == 0)
+        lastTimeScale = Time.timeScale;
+        if (lastTimeScale == 0)
         {
             game.mute = true;
             menu.mute = false;
@@ -36,7 +36,7 @@ public class MusicController : MonoBehaviour
         }
 
         // On resume (0 to 1), unmute every AudioSource in the scene, then switch to game music.
-        if (time == 0 && Time.timeScale == 1)
+        if (lastTimeScale == 0 && Time.timeScale == 1)
         {
             AudioSource[] sources = FindObjectsOfType<AudioSource>();
             foreach (AudioSource source in sources)
@@ -48,7 +48,7 @@ public class MusicController : MonoBehaviour
             menu.mute = true;
 
         }
-        else if (time == 1 && Time.timeScale == 0)
+        else if (lastTimeScale == 1 && Time.timeScale == 0)
         {
             // On pause (1 to 0), mute every source in the scene, then unmute only the menu music.
             AudioSource[] sources = FindObjectsOfType<AudioSource>();
@@ -62,6 +62,6 @@ public class MusicController : MonoBehaviour
         }
 
         // Keep this frame's scale so the next frame can detect a change.
-        time = Time.timeScale;
+        lastTimeScale = Time.timeScale;
     }
 }

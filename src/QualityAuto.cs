@@ -14,8 +14,7 @@ public class QualityAuto : MonoBehaviour
 
     static void CalculateAspect()
     {
-        var screenRes = Screen.currentResolution;
-        aspect = (float)screenRes.width / Screen.currentResolution.height;
+        aspect = (float)Screen.currentResolution.width / Screen.currentResolution.height;
     }
 
     public static void SetQualityAuto()
